@@ -184,7 +184,7 @@ public class GameManagerScript : MonoBehaviour {
 	public void MissionFail(){
 		
 		
-		if (MissionFailPanel.activeSelf == false && RevivePressed == false) {
+		if (MissionFailPanel.activeSelf == false && (RevivePressed == false || PlayerDied)) {
 
 			if (Text4.activeSelf) {
 				Text4.SetActive (false);
@@ -217,7 +217,7 @@ public class GameManagerScript : MonoBehaviour {
 		
 	public void RewardVideo(){
 		RewardPanel.SetActive (false);
-		// With RevivePressed true, later MissionFail calls do nothing.
+		// With RevivePressed true, later MissionFail calls do nothing until the player dies again.
 		RevivePressed = true;
 			IsRevived ();
 		AdsManager.Instance.HideBannerAsNative_Admob ();//Main Scene :Hide Native Banner

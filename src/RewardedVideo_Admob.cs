@@ -9,8 +9,8 @@ public class RewardedVideo_Admob : MonoBehaviour
 {
     private RewardBasedVideoAd rewardBasedVideoAd;
     /// <summary>
-    /// Static, so it outlives scene reloads and later instances of this script skip both the
-    /// handler subscription and the first load request.
+    /// Static, so while an instance of this script has its handlers subscribed, others skip both the
+    /// handler subscription and the first load request. OnDestroy clears it for the next scene's instance.
     /// </summary>
     public static bool rewardBasedEventHandlersSet = false;
 
@@ -38,7 +38,18 @@ public class RewardedVideo_Admob : MonoBehaviour
 
     }
 
+    void OnDestroy()
+    {
+        rewardBasedVideoAd.OnAdRewarded -= HandleOnAdRewarded;
+        rewardBasedVideoAd.OnAdClosed -= HandleOnAdClosed;
+        rewardBasedVideoAd.OnAdFailedToLoad -= HandleOnAdFailedToLoad;
+        rewardBasedVideoAd.OnAdLeavingApplication -= HandleOnAdLeavingApplication;
+        rewardBasedVideoAd.OnAdLoaded -= HandleOnAdLoaded;
+        rewardBasedVideoAd.OnAdOpening -= HandleOnAdOpening;
+        rewardBasedVideoAd.OnAdStarted -= handleOnAdStarted;
 
+        rewardBasedEventHandlersSet = false;
+    }
 
     public void Reward_Video_Load()
     {

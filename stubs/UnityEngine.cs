@@ -284,10 +284,13 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Drops the loaded scene's objects and pending Invokes, then builds the scene at that build index.
+        /// Destroys the loaded scene's objects, calling OnDestroy of their started scripts, and drops pending
+        /// Invokes, then builds the scene at that build index.
         /// </summary>
         public static void Load(int index)
         {
+            foreach (MonoBehaviour script in Scripts().Where(s => s.started))
+                Call(script, "OnDestroy");
             Objects.Clear();
             invokes.Clear();
             pendingScene = -1;

@@ -253,7 +253,12 @@ public class GameTests
     public void ARewardedVideoRevivesThePlayerOnlyWhenOneIsLoaded()
     {
         StartLevel(1);
+        Text firstInfo = PlayerLoop.Objects.Select(o => o.GetComponent<RewardedVideo_Admob>()).First(v => v != null).infoText;
+        Game.Button("Retry");
+        Program.Wait(0.2f);
         RewardedVideo_Admob video = PlayerLoop.Objects.Select(o => o.GetComponent<RewardedVideo_Admob>()).First(v => v != null);
+        Assert.Equal("Loading...", video.infoText.text);
+        firstInfo.text = "";
         PlayerScripting.instance.health = 0;
         GameManagerScript.PlayerDied = true;
         Program.Wait(5.5f);
@@ -271,8 +276,12 @@ public class GameTests
         Assert.False(Game.RewardPanel.activeSelf || Game.MissionFailPanel.activeSelf);
         Assert.Equal(100, PlayerScripting.instance.health);
         Assert.Equal("Idle", Game.Player.GetComponent<Animator>().state);
+        Assert.Equal("", firstInfo.text);
         Program.Wait(6);
         Assert.False(Game.RewardPanel.activeSelf || Game.MissionFailPanel.activeSelf);
+        GameManagerScript.PlayerDied = true;
+        Program.Wait(6);
+        Assert.True(Game.MissionFailPanel.activeSelf);
     }
 
     [Fact]
