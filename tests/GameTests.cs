@@ -32,6 +32,7 @@ public class GameTests
 
     static GUIScripting Menu { get { return GUIScripting.instance; } }
     static GameManagerScript Game { get { return GameManagerScript.instance; } }
+    static RewardedVideo_Admob Video { get { return PlayerLoop.Objects.Select(o => o.GetComponent<RewardedVideo_Admob>()).First(v => v != null); } }
 
     static void StartLevel(int level)
     {
@@ -253,10 +254,10 @@ public class GameTests
     public void ARewardedVideoRevivesThePlayerOnlyWhenOneIsLoaded()
     {
         StartLevel(1);
-        Text firstInfo = PlayerLoop.Objects.Select(o => o.GetComponent<RewardedVideo_Admob>()).First(v => v != null).infoText;
+        Text firstInfo = Video.infoText;
         Game.Button("Retry");
         Program.Wait(0.2f);
-        RewardedVideo_Admob video = PlayerLoop.Objects.Select(o => o.GetComponent<RewardedVideo_Admob>()).First(v => v != null);
+        RewardedVideo_Admob video = Video;
         Assert.Equal("Loading...", video.infoText.text);
         firstInfo.text = "";
         PlayerScripting.instance.health = 0;
