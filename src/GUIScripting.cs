@@ -459,12 +459,12 @@ public class GUIScripting : MonoBehaviour
         // The top-left banner is shown again right after both are hidden, so it alone stays up
         // after loading.
         AdsManager.Instance.ShowBannerAtTopLeft_Admob();
-        Invoke("cloaseLaod", .5f);
+        Invoke("CloseLoading", .5f);
       
 
     }
 
-    void cloaseLaod()
+    void CloseLoading()
     {
         LoadingPanel.SetActive(false);
     }
