@@ -13,7 +13,6 @@ public class GameManagerScript : MonoBehaviour {
 	public GameObject RewardPanel;
 	public static bool RevivePressed, OneTimeRevive = true;
 	public bool Panel;
-	float temp;
 
 	bool isReward;
 
